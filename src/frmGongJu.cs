@@ -639,10 +639,7 @@ namespace PRIVILIX
 			MyConn.DBServer = modMain.clsCN.DBServer;
 			MyConn.DBUser = modMain.clsCN.DBUser;
 			MyConn.DBPass = modMain.clsCN.DBPass;
-			// The database name is looked up a second time here with the untrimmed account text,
-			// so surrounding spaces can make this lookup fail even after the trimmed check above
-			// passed.
-			MyConn.DBName = myGJ.GetTongDBName(false, txtZHangHao.Text, Convert.ToInt32(numNianDu.Value));
+			MyConn.DBName = myGJ.GetTongDBName(false, Strings.Trim(txtZHangHao.Text), Convert.ToInt32(numNianDu.Value));
 			if (MyConn.DBName == "")
 			{
 				lbMsg.ForeColor = modMain.ErrColor;

@@ -76,9 +76,6 @@ void Serve(TcpClient client)
 			Send(stream, w);
 		}
 	}
-	catch (EndOfStreamException)
-	{
-	}
 	catch (IOException)
 	{
 	}

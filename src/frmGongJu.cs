@@ -636,6 +636,8 @@ namespace PRIVILIX
 			SqlConnection SQLyz = new SqlConnection();
 			SqlConnection SQLadj = new SqlConnection();
 			SQLadj = modMain.clsCN.ConnSQL();
+			// Nothing below uses this system connection; the writes go through ExecSQL's own.
+			SQLadj?.Close();
 			MyConn.DBServer = modMain.clsCN.DBServer;
 			MyConn.DBUser = modMain.clsCN.DBUser;
 			MyConn.DBPass = modMain.clsCN.DBPass;
@@ -695,6 +697,7 @@ namespace PRIVILIX
 			{
 				lbMsg.ForeColor = modMain.ErrColor;
 				lbMsg.Text = lvDanJu.SelectedItems[0].Text + "还原失败！" + modMain.clsCN.ErrMsg;
+				SQLyz.Close();
 				return;
 			}
 			
@@ -750,18 +753,25 @@ namespace PRIVILIX
 					// formula columns.
 					SqlStr += ", CardFormula1 = '' , CardFormula2 = '' ";
 				}
-				// Matching on CardItemName as well as the item number means a row whose title was
-				// changed in the system database no longer matches, so it is silently left alone
-				// while the run still reports success.
-				SqlStr = SqlStr + "WHERE CardNum = '" + SqlText(CardNum) + "' AND CardItemNum = '" + SqlText(CardItemNum) + "' AND CardItemName = '" + SqlText(CardItemName) + "'";
+				// Unless field names are to be restored, a row whose name was changed in the system
+				// database no longer matches and is left alone.
+				SqlStr = SqlStr + "WHERE CardNum = '" + SqlText(CardNum) + "' AND CardItemNum = '" + SqlText(CardItemNum) + "'";
+				if (!cbBiaoTou.Checked)
+				{
+					SqlStr += " AND CardItemName = '" + SqlText(CardItemName) + "'";
+				}
 				
 				if (!modMain.clsCN.ExecSQL(SqlStr))
 				{
 					lbMsg.ForeColor = modMain.ErrColor;
 					lbMsg.Text = lvDanJu.SelectedItems[0].Text + "还原失败！" + modMain.clsCN.ErrMsg;
+					MyDR.Close();
+					SQLyz.Close();
 					return;
 				}
 			}
+			MyDR.Close();
+			SQLyz.Close();
 			
 			lbMsg.ForeColor = modMain.OKColor;
 			lbMsg.Text = lvDanJu.SelectedItems[0].Text + "还原成功。";

@@ -123,13 +123,14 @@ namespace PRIVILIX.Tests
 		}
 		
 		[Fact]
-		public void Restore_WithOptionsTakesTitleAndEmptiesFormulas()
+		public void Restore_WithOptionsTakesTitleAndFieldNamesAndEmptiesFormulas()
 		{
+			Assert.True(modMain.clsCN.ExecSQL("UPDATE InvoiceItem_sal SET CardItemName = '客户名称' WHERE CardItemNum = 1"));
 			form.cbBiaoTi.Checked = true;
 			form.cbBiaoTou.Checked = true;
 			Restore("销售发票(改)", "999", 2025);
 			Assert.Equal("销售发票", Query("SELECT cCardName FROM Vouchers WHERE CardNumber = '17'"));
-			Assert.Equal(",;,", Query("SELECT CardFormula1, CardFormula2 FROM InvoiceItem_sal"));
+			Assert.Equal("客户,,;数量,,", Query("SELECT CardItemName, CardFormula1, CardFormula2 FROM InvoiceItem_sal ORDER BY CardItemNum"));
 		}
 		
 		[Fact]

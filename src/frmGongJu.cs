@@ -2,10 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Microsoft.VisualBasic.CompilerServices;
 namespace PRIVILIX
 {
 	public class frmGongJu : System.Windows.Forms.Form
@@ -558,11 +556,8 @@ namespace PRIVILIX
 			{
 				txtBiaoTi.Text = lvDanJu.SelectedItems[0].Text;
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				ProjectData.SetProjectError(ex);
-				Exception myerr = ex;
-				ProjectData.ClearProjectError();
 				return;
 			}
 			
@@ -570,7 +565,7 @@ namespace PRIVILIX
 			// layout, so for anything else the option is cleared as well as disabled, which keeps
 			// a stale tick from adding "PRN" later.
 			string Ftype = lvDanJu.SelectedItems[0].SubItems[3].Text;
-			if (Ftype == "InvoiceItem_sal" | Ftype == "InvoiceItema" | Ftype == "KCHSItem")
+			if (Ftype == "InvoiceItem_sal" || Ftype == "InvoiceItema" || Ftype == "KCHSItem")
 			{
 				//销货发票
 				cbTaoDa.Enabled = true;
@@ -711,9 +706,9 @@ namespace PRIVILIX
 				CanNotSelect = Strings.Trim(MyDR["CanNotSelect"].ToString());
 				// The bit columns read back as "True"/"False" text and must be turned into 1/0
 				// literals before they can go into the UPDATE.
-				CanNotSelect = Convert.ToString(Interaction.IIf(CanNotSelect == "True", "1", "0"));
+				CanNotSelect = CanNotSelect == "True" ? "1" : "0";
 				SHowIt = Strings.Trim(MyDR["SHowIt"].ToString());
-				SHowIt = Convert.ToString(Interaction.IIf(SHowIt == "True", "1", "0"));
+				SHowIt = SHowIt == "True" ? "1" : "0";
 				FieldLen = Strings.Trim(MyDR["MaxLength"].ToString());
 				maxShowLen = Strings.Trim(MyDR["MaxShowLen"].ToString());
 				if (maxShowLen == "")
@@ -782,7 +777,7 @@ namespace PRIVILIX
 			// Enter in the title box runs the same query as the query button.
 			if (e.KeyCode == Keys.Return)
 			{
-				btBrow_Click(RuntimeHelpers.GetObjectValue(sender), e);
+				btBrow_Click(sender, e);
 			}
 		}
 		

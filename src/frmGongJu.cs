@@ -494,8 +494,8 @@ namespace PRIVILIX
 		{
 			// The year range is capped at the current year so a future fiscal year cannot be
 			// chosen; the designer minimum of 1999 still applies.
-			numNianDu.Maximum = DateAndTime.Year(DateTime.Now);
-			numNianDu.Value = DateAndTime.Year(DateTime.Now);
+			numNianDu.Maximum = DateTime.Now.Year;
+			numNianDu.Value = DateTime.Now.Year;
 			
 			Text = Application.ProductName;
 			lvDanJu.View = System.Windows.Forms.View.Details;
@@ -510,7 +510,7 @@ namespace PRIVILIX
 		private void Addlist(string TiaoJian)
 		{
 			string SQLString;
-			SqlConnection Myconn = new SqlConnection();
+			SqlConnection Myconn;
 			
 			lvDanJu.Items.Clear();
 			
@@ -532,7 +532,6 @@ namespace PRIVILIX
 				tmplv.SubItems.Add(Strings.Trim(MyDR["AppName"].ToString())); //模块
 				tmplv.SubItems.Add(Strings.Trim(MyDR["ItemTblName"].ToString())); //对应表
 				lvDanJu.Items.Add(tmplv);
-				tmplv = null;
 			}
 			MyDR.Close();
 			Myconn.Close();
@@ -596,14 +595,11 @@ namespace PRIVILIX
 			
 			if (Strings.Trim(txtZHangHao.Text) == "")
 			{
-				lbMsg.ForeColor = System.Drawing.Color.Red;
+				lbMsg.ForeColor = modMain.ErrColor;
 				lbMsg.Text = "请录入账套号！";
 				txtZHangHao.Focus();
 				return;
 			}
-			
-			// ZTmc is built but not read below.
-			string ZTmc = Convert.ToString(numNianDu.Value);
 			
 			CardNum = lvDanJu.SelectedItems[0].SubItems[1].Text;
 			
@@ -628,8 +624,8 @@ namespace PRIVILIX
 			}
 			
 			clsConn.clsConn MyConn = new clsConn.clsConn();
-			SqlConnection SQLyz = new SqlConnection();
-			SqlConnection SQLadj = new SqlConnection();
+			SqlConnection SQLyz;
+			SqlConnection SQLadj;
 			SQLadj = modMain.clsCN.ConnSQL();
 			// Nothing below uses this system connection; the writes go through ExecSQL's own.
 			SQLadj?.Close();

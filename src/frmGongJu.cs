@@ -578,7 +578,7 @@ namespace PRIVILIX
 		
 		private void btQueDing_Click(object sender, System.EventArgs e)
 		{
-			string SqlStr, FieldLen, maxShowLen, numPoint, COX, COY, tagidx, NeedSum;
+			string SqlStr, FieldLen, maxShowLen, numPoint, COX, COY, tabidx, NeedSum;
 			string VWidth = null, CardName = null, VHeight = null, BodyT = null, BodyL = null, BodyW = null, BodyH = null;
 			string CardNum, ClassFY;
 			string CardItemNum, CardItemName, CanNotSelect, SHowIt;
@@ -726,10 +726,10 @@ namespace PRIVILIX
 				{
 					COY = "NULL";
 				}
-				tagidx = Strings.Trim(MyDR["tabidx"].ToString());
-				if (tagidx == "")
+				tabidx = Strings.Trim(MyDR["tabidx"].ToString());
+				if (tabidx == "")
 				{
-					tagidx = "0";
+					tabidx = "0";
 				}
 				NeedSum = Strings.Trim(MyDR["NeedSum"].ToString());
 				
@@ -737,7 +737,7 @@ namespace PRIVILIX
 				// COY become NULL and blank tabidx becomes 0, but a blank MaxLength or NeedSum
 				// leaves an empty slot and the statement fails, ending the loop partway with
 				// earlier rows already written.
-				SqlStr = "UPDATE " + ClassFY + " SET CardItemName = '" + SqlText(CardItemName) + "', CanNotSelect = " + CanNotSelect + ", SHowIt = " + SHowIt + ", MaxLength = " + FieldLen + ", MaxShowLen = " + maxShowLen + ", NumPoint = " + numPoint + ", COX = " + COX + ", COY = " + COY + ", tabidx = " + tagidx + ", NeedSum = " + NeedSum + " ";
+				SqlStr = "UPDATE " + ClassFY + " SET CardItemName = '" + SqlText(CardItemName) + "', CanNotSelect = " + CanNotSelect + ", SHowIt = " + SHowIt + ", MaxLength = " + FieldLen + ", MaxShowLen = " + maxShowLen + ", NumPoint = " + numPoint + ", COX = " + COX + ", COY = " + COY + ", tabidx = " + tabidx + ", NeedSum = " + NeedSum + " ";
 				if (cbBiaoTou.Checked)
 				{
 					// Choosing to restore the header and body field names also empties both

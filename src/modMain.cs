@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 namespace PRIVILIX
 {
-	public sealed class modMain
+	public static class modMain
 	{
 		//系统数据库连接，启动时由设置填写
 		public static clsConn.clsConn clsCN = new clsConn.clsConn();

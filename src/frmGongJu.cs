@@ -625,10 +625,6 @@ namespace PRIVILIX
 			
 			clsConn.clsConn MyConn = new clsConn.clsConn();
 			SqlConnection SQLyz;
-			SqlConnection SQLadj;
-			SQLadj = modMain.clsCN.ConnSQL();
-			// Nothing below uses this system connection; the writes go through ExecSQL's own.
-			SQLadj?.Close();
 			MyConn.DBServer = modMain.clsCN.DBServer;
 			MyConn.DBUser = modMain.clsCN.DBUser;
 			MyConn.DBPass = modMain.clsCN.DBPass;
